@@ -1,0 +1,39 @@
+namespace ORD.Utilities
+{
+    public class ModelUnitsConfiguration
+    {
+        private double _resolution;
+        private string _storageUnitDesc;
+        private int _modelCount;
+
+        public double Resolution {
+            get { return _resolution; }
+            set { _resolution = value; }
+        }
+
+        public string StorageUnitDescription
+        {
+            get { return _storageUnitDesc; }
+            set { _storageUnitDesc = value; }
+        }
+
+        public int ModelCount
+        {
+            get { return _modelCount; }
+            set { _modelCount = value; }
+        }
+
+        //Constructor
+        public ModelUnitsConfiguration(double NewResolution, string NewStoreagUnitDescription)
+        {
+            _resolution = NewResolution;
+            _storageUnitDesc = NewStoreagUnitDescription;
+            _modelCount = 1;
+        }
+
+        public void IncrementModelCount()
+        {
+            _modelCount++;
+        }
+    }
+}
