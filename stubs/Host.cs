@@ -68,9 +68,10 @@ namespace MicroStation
         public static bool Keyin(string line)
         {
             string text = line.Trim();
+            string upper = text.ToUpperInvariant();
             foreach (KeyValuePair<string, MethodInfo> handler in _keyinHandlers)
             {
-                if (text.ToUpperInvariant() == handler.Key || text.ToUpperInvariant().StartsWith(handler.Key + " "))
+                if (upper == handler.Key || upper.StartsWith(handler.Key + " "))
                 {
                     handler.Value.Invoke(null, new object[] { text.Substring(handler.Key.Length).Trim() });
                     return true;
