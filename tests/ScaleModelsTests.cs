@@ -38,7 +38,7 @@ public class ScaleModelsTests : IDisposable
             .Select(item => item.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray()).ToArray();
     }
 
-    // Closes the next message box once it shows, from a Windows Forms timer; returns the count of those closed.
+    // From a Windows Forms timer, closes each message box that shows until the returned function is called; that returns how many it closed.
     private static Func<int> CloseMessageBoxes()
     {
         int closed = 0;
