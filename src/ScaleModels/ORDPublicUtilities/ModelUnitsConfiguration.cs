@@ -24,10 +24,10 @@ namespace ORD.Utilities
         }
 
         //Constructor
-        public ModelUnitsConfiguration(double NewResolution, string NewStoreagUnitDescription)
+        public ModelUnitsConfiguration(double NewResolution, string NewStorageUnitDescription)
         {
             _resolution = NewResolution;
-            _storageUnitDesc = NewStoreagUnitDescription;
+            _storageUnitDesc = NewStorageUnitDescription;
             _modelCount = 1;
         }
 
